@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class PlayerCorpseDontDestroy : MonoBehaviour
+{
+    string SceneName;
+    void Awake()
+    {
+        // Calling Start from Awake stops the particles at once, because SceneName is still null.
+        // After WhenInstantiate, Unity's own Start then finds the scene matching and plays them.
+        Start();
+    }
+
+    void Start()
+    {
+        // The corpse survives scene loads.
+        DontDestroyOnLoad(this);
+        if (SceneName != Application.loadedLevelName)
+        {
+            ChildPerticleOrNot(false);
+        }
+        if (SceneName == Application.loadedLevelName)
+        {
+            ChildPerticleOrNot(true);
+        }
+    }
+
+    public void WhenInstantiate()
+    {
+        SceneName = Application.loadedLevelName;
+        Start();
+    }
+
+
+    void ChildPerticleOrNot(bool Draw)
+    {
+        // Includes this object's own transform. Entries without a ParticleSystem throw, and the
+        // exception is swallowed.
+        Transform[] All = gameObject.GetComponentsInChildren<Transform>();
+
+        foreach (Transform aaa in All)
+        {
+            try
+            {
+                if (Draw)
+                {
+                    aaa.GetComponent<ParticleSystem>().Play();
+                }
+                else
+                {
+                    aaa.GetComponent<ParticleSystem>().Stop();
+                }
+            }
+            catch(System.Exception)
+            {
+
+            }
+        }
+    }
+}
