@@ -15,11 +15,15 @@ public static class Scenes
         {
             foreach (string button in new[] { "map_01", "map_02", "map_03" })
             {
-                new GameObject(button).AddComponent<Image>();
+                GameObject map = new GameObject(button);
+                map.AddComponent<Image>();
+                map.AddComponent<FadeUI>();
             }
             new GameObject("map_01_Panel");
             new GameObject("map_02_Panel");
-            new GameObject("LoadText").AddComponent<Text>();
+            GameObject loadText = new GameObject("LoadText");
+            loadText.AddComponent<Text>();
+            loadText.AddComponent<FadeUI>();
             new GameObject("MapManager").AddComponent<MapManager>();
             return;
         }

@@ -217,6 +217,30 @@ public class GameTests
     }
 
     [Fact]
+    public void StageSelectFadesInTheOpenStages()
+    {
+        ReferenceObject.MapProgress = new[] { true, true, true, true };
+        Open("StageSelect");
+        Assert.Null(GameObject.Find("map_01_Panel"));
+        Assert.Null(GameObject.Find("map_02_Panel"));
+        Assert.Equal("thanks for playing", GameObject.Find("LoadText").GetComponent<Text>().text);
+
+        ReferenceObject.MapProgress = new[] { true, false, false, false };
+        Open("StageSelect");
+        Assert.True(Alpha("map_03") > 0f);
+        Assert.Equal(0f, Alpha("map_02"));
+        Assert.Equal(0f, Alpha("map_01"));
+        Assert.NotNull(GameObject.Find("map_01_Panel"));
+        Assert.NotNull(GameObject.Find("map_02_Panel"));
+        Assert.Equal("", GameObject.Find("LoadText").GetComponent<Text>().text);
+    }
+
+    static float Alpha(string name)
+    {
+        return GameObject.Find(name).GetComponent<Graphic>().canvasRenderer.GetAlpha();
+    }
+
+    [Fact]
     public void SortingLayerReachesTheRenderer()
     {
         Renderer renderer = Open("map_01").GetComponent<Renderer>();
