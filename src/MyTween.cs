@@ -19,11 +19,11 @@ public class MyTween : MonoBehaviour {
     }
 
     /// <summary>
-    /// Each table is filled only while its field is null.
+    /// Each table is filled only while it is empty.
     /// </summary>
     public static void MyTweenInit()
     {
-        if (RightTable == null)
+        if (RightTable.Count == 0)
         {
             RightTable.Add("x", -40);
             RightTable.Add("easeType", "easeOutBack");
@@ -33,7 +33,7 @@ public class MyTween : MonoBehaviour {
             RightTable.Add("oncomplete", "ReturnRotate");
         }
 
-        if (LeftTable == null)
+        if (LeftTable.Count == 0)
         {
             LeftTable.Add("x", 40);
             LeftTable.Add("easeType", "easeOutBack");
@@ -41,20 +41,19 @@ public class MyTween : MonoBehaviour {
             LeftTable.Add("oncomplete", "ReturnRotate");
         }
 
-        if (DeathTable == null)
+        if (DeathTable.Count == 0)
         {
             DeathTable.Add("y", 42);
             DeathTable.Add("oncomplete", "ReturnRotate");
         }
-        if (CentorTable == null)
+        if (CentorTable.Count == 0)
         {
             CentorTable.Add("x", 0);
-            CentorTable.Add("y", 90);
             CentorTable.Add("y", 0);
             CentorTable.Add("easeType", "easeOutBack");
             CentorTable.Add("delay", 0.1f);
         }
-        if (StageClearTable == null)
+        if (StageClearTable.Count == 0)
         {
             StageClearTable.Add("x", 360);
             StageClearTable.Add("time", 30f);

@@ -78,16 +78,25 @@ public class GameTests
     }
 
     [Fact]
-    public void ArrowKeysPushTheRocket()
+    public void ArrowKeysPushAndTiltTheRocket_DeathTurnsTheCamera()
     {
-        Rigidbody body = Open("map_01").GetComponent<Rigidbody>();
+        GameObject rocket = Open("map_01");
+        Rigidbody body = rocket.GetComponent<Rigidbody>();
+        rocket.transform.rotation = Quaternion.Euler(10, 50, 5);
         Program.Do("up");
+        Assert.Equal(Quaternion.Euler(0, 0, 5), rocket.transform.rotation);
         Program.Do("right");
         Assert.Equal(1.28f, body.velocity.y, 3);
         Assert.Equal(1.28f, body.velocity.x, 3);
         Program.Do("down");
         Assert.Equal(0f, body.velocity.y, 3);
         Assert.Equal(3, Named("HitEffect01(Clone)").Length);
+
+        for (int hit = 0; hit < 7; hit++)
+        {
+            Program.Do("hit Obstacle");
+        }
+        Assert.Equal(42f, GameObject.Find("Main Camera").transform.rotation.eulerAngles.y);
     }
 
     [Fact]
