@@ -10,6 +10,7 @@ using UnityEngine.UI;
 public static class Program
 {
     const string Usage = "load SCENE, up, down, right, wait SECONDS, hit TAG, shot, touch NAME, show";
+    static readonly string[] SceneNames = { "StageSelect", "map_01", "map_02", "map_03" };
 
     public static void Main(string[] args)
     {
@@ -52,7 +53,7 @@ public static class Program
                     Host.Frame();
                 }
                 return Status();
-            case "load" when argument != null:
+            case "load" when System.Array.IndexOf(SceneNames, argument) >= 0:
                 SceneFadeManager.Instance.LoadLevel(argument, 1);
                 break;
             case "up":
@@ -77,7 +78,7 @@ public static class Program
                 Host.Touch(GameObject.Find("PlayerAround"), GameObject.Find(argument));
                 break;
             default:
-                return "commands: " + Usage + "; hit, shot and touch need the rocket, touch an object's name";
+                return "commands: " + Usage + "; SCENE is one of " + string.Join(", ", SceneNames) + "; hit, shot and touch need the rocket, touch an object's name";
         }
         Host.Frame();
         return Status();
@@ -86,7 +87,7 @@ public static class Program
     static string Status()
     {
         GameObject rocket = GameObject.Find("PlayerSubstance");
-        return "scene " + Application.loadedLevelName + (rocket == null ? "" : ", rocket at " + rocket.transform.position + ", HP " + Player.Status.Hp);
+        return "scene " + Application.loadedLevelName + (rocket == null ? "" : ", rocket at " + rocket.transform.position + ", HP " + Hp());
     }
 
     /// <summary>
@@ -107,7 +108,15 @@ public static class Program
                 + Part<Graphic>(thing, graphic => (graphic.enabled ? "UI alpha " : "UI disabled, alpha ") + graphic.canvasRenderer.GetAlpha().ToString("0.##"))
                 + Part<Text>(thing, label => "text \"" + label.text + "\""));
         }
-        return text.Append("HP " + (Player.Status == null ? "-" : Player.Status.Hp.ToString()) + ", damage " + ReferenceObject.DamageCount + ", deaths " + ReferenceObject.DeathCount).ToString();
+        return text.Append("HP " + Hp() + ", damage " + ReferenceObject.DamageCount + ", deaths " + ReferenceObject.DeathCount).ToString();
+    }
+
+    /// <summary>
+    /// "-" until a stage's Player has started.
+    /// </summary>
+    static string Hp()
+    {
+        return Player.Status == null ? "-" : Player.Status.Hp.ToString();
     }
 
     static string Part<T>(GameObject thing, System.Func<T, string> describe) where T : class
