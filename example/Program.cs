@@ -48,7 +48,7 @@ public static class Program
             case "show":
                 return Show();
             case "wait" when float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
-                for (int frame = 0; frame < System.Math.Round(seconds / Time.deltaTime); frame++)
+                for (int frame = Host.FramesIn(seconds); frame > 0; frame--)
                 {
                     Host.Frame();
                 }

@@ -108,7 +108,7 @@ namespace UnityEngine
             }
         }
 
-        internal static int FramesIn(float seconds)
+        public static int FramesIn(float seconds)
         {
             return (int)Math.Round(seconds / Time.deltaTime);
         }
