@@ -24,6 +24,12 @@ public class PlayerCorpseDontDestroy : MonoBehaviour
         }
     }
 
+    void OnLevelWasLoaded(int level)
+    {
+        // Reruns the scene check, so the particles stop in every later scene.
+        Start();
+    }
+
     public void WhenInstantiate()
     {
         SceneName = Application.loadedLevelName;

@@ -45,7 +45,10 @@ public class ReferenceObject : MonoBehaviour
             if (Camera == null)
             {
                 Camera = GameObject.Find("Main Camera");
-                Camera = GameObject.Find("MainCamera");
+                if (Camera == null)
+                {
+                    Camera = GameObject.Find("MainCamera");
+                }
                 if (Camera == null)
                 {
                     Debug.Log("null");

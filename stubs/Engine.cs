@@ -1,6 +1,7 @@
 // Stand-in for the rest of the Unity engine that the game calls: scene loading, time, input, log,
 // math types, and parts that hold their state but draw, sound and simulate nothing.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 
@@ -11,8 +12,12 @@ namespace UnityEngine
         public static string dataPath { get; set; }
         public static string loadedLevelName { get; private set; }
 
+        // Scenes are numbered in the order they first load, standing in for the build settings.
+        static readonly List<string> levels = new List<string>();
+
         /// <summary>
-        /// Unloads all but DontDestroyOnLoad objects, builds the scene, then Awakes it whole.
+        /// Unloads all but DontDestroyOnLoad objects, builds the scene, Awakes it whole,
+        /// then sends OnLevelWasLoaded.
         /// </summary>
         public static void LoadLevel(string name)
         {
@@ -28,6 +33,14 @@ namespace UnityEngine
             Host.SceneBuilder(name);
             Host.loading = false;
             Host.AwakeAll();
+            if (!levels.Contains(name))
+            {
+                levels.Add(name);
+            }
+            foreach (MonoBehaviour behaviour in Host.Live<MonoBehaviour>())
+            {
+                Host.Call(behaviour, "OnLevelWasLoaded", levels.IndexOf(name));
+            }
         }
     }
 

@@ -174,6 +174,7 @@ public class GameTests
         Program.Do("wait 3");
         Assert.Equal("StageSelect", Application.loadedLevelName);
         Assert.Contains(corpse, Host.Objects());
+        Assert.False(corpse.GetComponentsInChildren<ParticleSystem>().Single().isPlaying);
     }
 
     [Fact]
