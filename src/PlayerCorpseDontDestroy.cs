@@ -43,17 +43,17 @@ public class PlayerCorpseDontDestroy : MonoBehaviour
         // exception is swallowed.
         Transform[] All = gameObject.GetComponentsInChildren<Transform>();
 
-        foreach (Transform aaa in All)
+        foreach (Transform child in All)
         {
             try
             {
                 if (Draw)
                 {
-                    aaa.GetComponent<ParticleSystem>().Play();
+                    child.GetComponent<ParticleSystem>().Play();
                 }
                 else
                 {
-                    aaa.GetComponent<ParticleSystem>().Stop();
+                    child.GetComponent<ParticleSystem>().Stop();
                 }
             }
             catch(System.Exception)
