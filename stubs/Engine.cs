@@ -248,7 +248,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force)
         {
-            velocity += force * 0.02f;
+            velocity += force * Time.deltaTime;
         }
 
         public void AddTorque(float x, float y, float z)
